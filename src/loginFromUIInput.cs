@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class loginFromUIInput : MonoBehaviour {
+	public UIInput inputField;
+
+	void Awake()
+	{
+		if (inputField == null)
+		{
+			inputField = gameObject.GetComponent<UIInput>();
+		}
+	}
+	
+	public void doLogin()
+	{
+		if (inputField != null && !string.IsNullOrEmpty(inputField.value.Trim()))
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class testRatingPopup : MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+		ServicesManager.instance.resetRatingPopup();
+		ServicesManager.instance.showRatingPopup();
+	}
+}
