@@ -526,12 +526,11 @@ public class MovePlayer : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Speed never drops below the difficulty's start speed, but one step from just above it can
-	/// end a little below it.
+	/// Speed never drops below the difficulty's start speed; a step from just above it stops there.
 	/// </summary>
 	public void decreaseSpeed() {
 		if (Speed > DifficultyManager.TheInstance.currentDifficultySettings.startSpeed) {
-			Speed -= SpeedIncrement;
+			Speed = Mathf.Max(Speed - SpeedIncrement, DifficultyManager.TheInstance.currentDifficultySettings.startSpeed);
 			_horizontalSpeed = Speed * horizontalSpeedRatio;
 			if (trail != null) {
 				trail.setLength(Speed);

@@ -104,6 +104,7 @@ public class ShipsManager : MonoBehaviour {
 		
 		ships[currentShip].gameObject.SetActive(true);
 		ships[currentShip].setupValues();
+		PlayerPrefs.SetString("lastShip", ships[currentShip].shipName);
 	}
 	
 	public void nextShip(){

@@ -15,6 +15,7 @@ public class loginFromUIInput : MonoBehaviour {
 	{
 		if (inputField != null && !string.IsNullOrEmpty(inputField.value.Trim()))
 		{
+			NetworkScores.TheInstance.sendScore(inputField.value.Trim());
 		}
 	}
 }

@@ -178,20 +178,19 @@ public class rotatingPreview : MonoBehaviour {
     {
         float y = 0;
 
-        // Integer division: with 7 themes the step is 51, not 51.43, so the angles do not quite
-        // fill a circle.
-        y += currentTheme * (360 / numberOfThemes);
+        y += currentTheme * (360f / numberOfThemes);
 
         return new Vector3(0, y, 0);
     }
 
     public void hide()
     {
-        // Hiding cancels no coroutine, so a running doSetIdle may start its bob after this tween.
         if (currentState== state.preview || currentState == state.idle)
         {
             if (!mainMenuTabManager.instance.acting)
             {
+                // Stops a running doSetIdle so its bob cannot start after this tween.
+                StopAllCoroutines();
                 currentState = state.hidden;
                 // TWEEN POSITION
                 myTP.style = UITweener.Style.Once;

@@ -57,7 +57,7 @@ public class themeSelectKeyboardControl : MonoBehaviour {
 		if (!keyboardControlImprove.isMobile) {
 			// The preselected mode follows the current mode, so reopening the menu keeps the
 			// player's place.
-			currentHorizontal = (CrossLevelVariables.instance.mode == Mode.endless) ? endlessIndex : levelsIndex;
+			currentHorizontal = (CrossLevelVariables.instance.mode == CrossLevelVariables.gameMode.endless) ? endlessIndex : levelsIndex;
 			setSelectedHorizontal (horizontalButtons [currentHorizontal], true);
 			foreach (GameObject g in backDisable) {
 				g.SetActive (true);

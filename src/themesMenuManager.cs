@@ -6,7 +6,7 @@ public class themesMenuManager : MonoBehaviour {
 	public UIButton EndlessButton;
 	public UIButton StoryButton;
 	public UIButton[] difficultyButtons;
-	difficultySelectButton[] difficultyButtonActions;
+	buttonSetDifficulty[] difficultyButtonActions;
 
 	List<string> themes;
 	List<DifficultyManager.DifficultyLevel> unlockedDifficulties;
@@ -14,9 +14,9 @@ public class themesMenuManager : MonoBehaviour {
 
 	void Start () {
 		// Fixed at 4 slots; more difficulty buttons would overflow.
-		difficultyButtonActions = new difficultySelectButton [4];
+		difficultyButtonActions = new buttonSetDifficulty [4];
 		for (i = 0; i < difficultyButtons.Length; i++) {
-			difficultyButtonActions[i] = difficultyButtons[i].gameObject.GetComponent<difficultySelectButton>();
+			difficultyButtonActions[i] = difficultyButtons[i].gameObject.GetComponent<buttonSetDifficulty>();
 		}
 
 		themes = levelsDataManager.instance.getUnlockedThemes ();

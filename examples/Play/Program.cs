@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+
+/// <summary>
+/// The start: plays one level as the engine would.
+/// Play THEME story|endless DIFFICULTY [LEVEL] [--demo] [--seconds N] [KEY@SECONDS[:HOLD] ...]
+/// KEY is left, right (the Horizontal axis) or a key name such as escape or return; times count from
+/// the Return that starts the run, and a key is held for HOLD seconds (0.3 unless given).
+/// </summary>
+public static class Program {
+
+	const float dt = 1f / 60f;
+
+	public static int Main (string[] args) {
+		if (args.Length < 3) {
+			Console.Error.WriteLine("usage: Play THEME story|endless DIFFICULTY [LEVEL] [--demo] [--seconds N] [KEY@SECONDS[:HOLD] ...]");
+			return 2;
+		}
+		int level = 0;
+		bool demo = false;
+		float limit = 60;
+		List<(string key, float at, float hold)> presses = new List<(string, float, float)>();
+		for (int i = 3; i < args.Length; i++) {
+			if (args[i] == "--demo") {
+				demo = true;
+			} else if (args[i] == "--seconds") {
+				limit = float.Parse(args[++i], CultureInfo.InvariantCulture);
+			} else if (args[i].Contains("@")) {
+				string[] p = args[i].Split('@', ':');
+				presses.Add((p[0].ToLowerInvariant(), float.Parse(p[1], CultureInfo.InvariantCulture), p.Length > 2 ? float.Parse(p[2], CultureInfo.InvariantCulture) : 0.3f));
+			} else {
+				level = int.Parse(args[i]);
+			}
+		}
+		Game.Boot();
+		Game.Start(args[0], (CrossLevelVariables.gameMode)Enum.Parse(typeof(CrossLevelVariables.gameMode), args[1]),
+			(DifficultyManager.DifficultyLevel)Enum.Parse(typeof(DifficultyManager.DifficultyLevel), args[2]), level, demo);
+		MovePlayer ship = MovePlayer.TheInstance;
+		if (ship == null) {
+			return 1;
+		}
+		Host.Run(0.5f, dt);
+		press("return", true);
+		Host.Step(dt);
+		press("return", false);
+		float start = Time.realtimeSinceStartup, nextLine = 0, speed = ship.Speed;
+		bool dead = false, moving = false;
+		while (Time.realtimeSinceStartup - start < limit) {
+			float t = Time.realtimeSinceStartup - start;
+			foreach ((string key, float at, float hold) p in presses) {
+				press(p.key, t >= p.at && t < p.at + p.hold);
+			}
+			Host.Step(dt);
+			moving |= ship.isMoving;
+			if (ship.Speed > speed && !ship.levelEnded) {
+				Console.WriteLine("{0:F2}s speed up to {1:F1}", t, ship.Speed);
+			}
+			speed = ship.Speed;
+			if (ship.isDead != dead) {
+				dead = ship.isDead;
+				Console.WriteLine(dead ? "{0:F2}s {1} at row {2}" : "{0:F2}s respawn at row {2}", t, ship.causeOfDeath == MovePlayer.deadBy.falling ? "fall" : "crash", ship.Row);
+			}
+			if (t >= nextLine) {
+				Console.WriteLine("{0,5:F1}s row {1,4} x {2,5:F2} speed {3,4:F1} score {4,6} ships {5}", t, ship.Row, ship.transform.localPosition.x, ship.Speed, UpdateScore.TheInstance.currentScore, UpdateScore.TheInstance.shipsLeft);
+				nextLine += 1;
+			}
+			if (ship.levelEnded && ship.causeOfDeath == MovePlayer.deadBy.victory && ship.victoryScreen.activeSelf) {
+				Console.WriteLine("{0:F2}s victory: {1} stars, score {2}, best score saved {3}", t, ship.Stars, UpdateScore.TheInstance.currentScore,
+					levelsDataManager.instance.getScore(args[0], CrossLevelVariables.instance.difficulty, level));
+				return 0;
+			}
+			if (ship.gameOverScreen.activeSelf || ship.endOfDemoScreen.activeSelf) {
+				Console.WriteLine("{0:F2}s {1}", t, ship.gameOverScreen.activeSelf ? "game over" : "end of demo");
+				return 0;
+			}
+			if (moving && ship.AttractMode) {
+				Console.WriteLine("{0:F2}s restart", t);
+				return 0;
+			}
+		}
+		Console.WriteLine("time limit");
+		return 0;
+	}
+
+	static void press (string key, bool down) {
+		if (key == "left" || key == "right") {
+			if (down || Input.GetAxisRaw("Horizontal") == (key == "left" ? -1 : 1)) {
+				Input.SetAxis("Horizontal", down ? (key == "left" ? -1 : 1) : 0);
+			}
+		} else {
+			Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), key, true), down);
+		}
+	}
+}
