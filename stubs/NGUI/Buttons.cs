@@ -65,7 +65,7 @@ public class UIButton : UIButtonColor
 {
 	public Color disabledColor = new Color(0.5f, 0.5f, 0.5f, 1f);
 	public List<EventDelegate> onClick = new List<EventDelegate>();
-	bool mEnabled = true;
+	[SerializeField] bool mEnabled = true;
 
 	public bool isEnabled
 	{

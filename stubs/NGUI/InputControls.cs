@@ -8,7 +8,7 @@ public class UISlider : MonoBehaviour
 	/// <summary>The slider whose onChange is running.</summary>
 	public static UISlider current;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
-	float mValue = 1f;
+	[SerializeField] float mValue = 1f;
 
 	public float value
 	{
@@ -34,7 +34,7 @@ public class UIToggle : MonoBehaviour
 	static List<UIToggle> list = new List<UIToggle>();
 	public int group;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
-	bool mValue;
+	[SerializeField] bool mValue;
 
 	public bool value
 	{
@@ -72,7 +72,7 @@ public class UIPopupList : MonoBehaviour
 	public List<string> items = new List<string>();
 	public GameObject eventReceiver;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
-	string mValue;
+	[SerializeField] string mValue;
 
 	public string value
 	{
@@ -91,7 +91,7 @@ public class UIPopupList : MonoBehaviour
 public class UIInput : MonoBehaviour
 {
 	public UILabel label;
-	string mValue = "";
+	[SerializeField] string mValue = "";
 
 	public string value
 	{

@@ -97,6 +97,7 @@ namespace UnityEngine
 
 		/// <summary>Forgets every object, scene, coroutine and setting, as a fresh start of the player.</summary>
 		public static void Reset() {
+			foreach (GameObject g in objects.Where(g => g.inScene && g.transform.parent == null).ToList()) DestroyNow(g);
 			foreach (GameObject g in objects) {
 				g.destroyed = true;
 				foreach (Component c in g.components) c.destroyed = true;
