@@ -20,27 +20,33 @@ public class Localization : MonoBehaviour
 		get { return mLanguage; }
 		set
 		{
-			mLanguage = value;
-			mStrings.Clear();
-			TextAsset asset = Resources.Load(value) as TextAsset;
-			if (asset != null)
-			{
-				foreach (string line in asset.text.Split('\n'))
-				{
-					int eq = line.IndexOf('=');
-					if (eq > 0) mStrings[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
-				}
-			}
+			Load(value);
 			PlayerPrefs.SetString("Language", value);
-			foreach (UILocalize loc in UILocalize.list.ToArray())
-				loc.Localize();
 		}
 	}
 
+	void Load(string language)
+	{
+		mLanguage = language;
+		mStrings.Clear();
+		TextAsset asset = Resources.Load(language) as TextAsset;
+		if (asset != null)
+		{
+			foreach (string line in asset.text.Split('\n'))
+			{
+				int eq = line.IndexOf('=');
+				if (eq > 0) mStrings[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
+			}
+		}
+		foreach (UILocalize loc in UILocalize.list.ToArray())
+			loc.Localize();
+	}
+
+	/// <summary>Loads the saved language, else startingLanguage without saving it, so languageAutoSelect can still choose.</summary>
 	void Awake()
 	{
 		instance = this;
-		currentLanguage = PlayerPrefs.HasKey("Language") ? PlayerPrefs.GetString("Language") : startingLanguage;
+		Load(PlayerPrefs.HasKey("Language") ? PlayerPrefs.GetString("Language") : startingLanguage);
 	}
 
 	/// <summary>Picks up a language that languageAutoSelect saved after this Awake.</summary>

@@ -114,6 +114,7 @@ namespace UnityEngine
 			Input.Reset();
 			Application.Reset();
 			Screen.Reset();
+			QualitySettings.Reset();
 			Debug.Reset();
 			AudioListener.volume = 1;
 			Random.seed = 0;

@@ -173,6 +173,7 @@ namespace UnityEngine
 	{
 		public static int vSyncCount = 1;
 		public static int maxQueuedFrames = 2;
+		internal static void Reset() { vSyncCount = 1; maxQueuedFrames = 2; }
 	}
 
 	public static class SystemInfo
