@@ -40,7 +40,7 @@ public class UpdateScore : MonoBehaviour {
 		quickRestart();
 	}
 
-	void Update () {
+	void LateUpdate () {
 		if (_scoring) {
 			while (_lastRow < MovePlayer.TheInstance.Row) {
 				_lastRow++;
