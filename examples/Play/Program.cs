@@ -75,6 +75,10 @@ public static class Program {
 				Console.WriteLine("{0:F2}s {1}", t, ship.gameOverScreen.activeSelf ? "game over" : "end of demo");
 				return 0;
 			}
+			if (NetworkScores.TheInstance.enterNamePanel.activeSelf) {
+				Console.WriteLine("{0:F2}s top score: the game asks for a name before the restart", t);
+				return 0;
+			}
 			if (moving && ship.AttractMode) {
 				Console.WriteLine("{0:F2}s restart", t);
 				return 0;

@@ -12,7 +12,7 @@ namespace UnityEngine
 	{
 		internal static readonly object NoArg = new object();
 
-		class Invocation { public MonoBehaviour owner; public string method; public float at; public float rate; }
+		class Invocation { public MonoBehaviour owner; public string method; public float at; public float rate; public bool cancelled; }
 
 		static List<GameObject> objects = new List<GameObject>();
 		static List<Coroutine> coroutines = new List<Coroutine>();
@@ -333,23 +333,26 @@ namespace UnityEngine
 		}
 
 		internal static void CancelInvokes(MonoBehaviour owner, string method) {
-			invocations.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
+			foreach (Invocation i in invocations) {
+				if (i.owner == (object)owner && (method == null || i.method == method)) i.cancelled = true;
+			}
+			invocations.RemoveAll(i => i.cancelled);
 		}
 
 		internal static bool IsInvoking(MonoBehaviour owner, string method) {
-			return invocations.Any(i => i.owner == (object)owner && i.method == method);
+			return invocations.Any(i => !i.cancelled && i.owner == (object)owner && i.method == method);
 		}
 
 		static void RunInvocations() {
 			foreach (Invocation i in invocations.ToList()) {
-				if (!invocations.Contains(i)) continue;
-				if (i.owner.destroyed) { invocations.Remove(i); continue; }
-				if (Time.time < i.at) continue;
-				if (i.rate > 0) i.at += i.rate; else invocations.Remove(i);
+				if (i.cancelled || Time.time < i.at) continue;
+				if (i.owner.destroyed || i.rate <= 0) i.cancelled = true; else i.at += i.rate;
+				if (i.owner.destroyed) continue;
 				MethodInfo m = FindMethod(i.owner.GetType(), i.method, NoArg);
 				if (m == null) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
 				else Invoke(i.owner, m, null);
 			}
+			invocations.RemoveAll(i => i.cancelled);
 		}
 
 		// ---- instantiation ----
