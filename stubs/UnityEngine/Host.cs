@@ -362,12 +362,9 @@ namespace UnityEngine
 			if (mat != null) return new Material(mat);
 			GameObject src = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-			bool was = building;
-			List<Behaviour> outer = deferred;
-			building = true;
-			deferred = new List<Behaviour>();
-			GameObject clone;
-			try {
+			GameObject clone = null;
+			// Built as a scene is, so the copies wake once every field is copied.
+			BuildScene(() => {
 				clone = CloneTree(src.transform, map);
 				foreach (KeyValuePair<Object, Object> pair in map) {
 					if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
@@ -376,12 +373,7 @@ namespace UnityEngine
 				clone.transform.localPosition = position ?? src.transform.position;
 				clone.transform.localRotation = rotation ?? src.transform.rotation;
 				clone.transform.localScale = src.transform.localScale;
-			} finally {
-				building = was;
-				List<Behaviour> made = deferred;
-				deferred = outer;
-				if (was) outer.AddRange(made); else WakeAll(made);
-			}
+			});
 			return original is GameObject ? clone : map[original];
 		}
 
