@@ -139,7 +139,10 @@ public class GenerateCubes : MonoBehaviour {
 		Material material = _settings.getRandomStaticObstacleMaterial(out index);
 		Mesh mesh = _settings.getRandomStaticObstacleMesh();
 		if (material != null && mesh != null) {
-			obstacle.GetComponent<SetFixedMaterialFromDifficulty>().materialIndex = index;
+			SetFixedMaterialFromDifficulty fixedMaterial = obstacle.GetComponent<SetFixedMaterialFromDifficulty>();
+			fixedMaterial.materialIndex = index;
+			// A pooled obstacle has had its Start: the index is applied now.
+			fixedMaterial.setFixedMaterial();
 			obstacle.GetComponent<MeshFilter>().mesh = mesh;
 		}
 	}

@@ -18,7 +18,7 @@ public class SetFixedMaterialFromDifficulty : MonoBehaviour {
 		setFixedMaterial();
 	}
 
-	void setFixedMaterial()
+	public void setFixedMaterial()
 	{
 		if (DifficultyManager.TheInstance != null)
 		{

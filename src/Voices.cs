@@ -26,9 +26,11 @@ public class Voices : MonoBehaviour {
 		return play(effectClips[(int)effect]);
 	}
 
-	/// <summary>Says n, for 3, 2 and 1.</summary>
+	/// <summary>Says n, for 3, 2 and 1; any other number is silent.</summary>
 	public void PlayCountdown (int n) {
-		play(countdownClips[n - 1]);
+		if (n >= 1 && n <= countdownClips.Length) {
+			play(countdownClips[n - 1]);
+		}
 	}
 
 	public void quickRestart () {

@@ -61,14 +61,19 @@ public class LevelTests : GameTest {
 		Assert.False(ship.countdownSprite.enabled);
 		Host.Run(3);
 		Assert.Equal(0, Time.timeScale);
-		tap(KeyCode.Escape);
+		// Released on a frame where realtime + 3 rounds up, so the countdown starts at 4.
+		Input.SetKey(KeyCode.Escape, true);
+		Host.Step();
+		Host.RunUntil(() => { float next = Time.realtimeSinceStartup + 1f / 60f, resumeAt = next + 3; return Mathf.Ceil(resumeAt - next) == 4; }, 2);
+		Input.SetKey(KeyCode.Escape, false);
+		Host.Step();
 		List<string> sprites = new List<string>(), voices = new List<string>();
 		Assert.True(Host.RunUntil(() => {
 			if (!sprites.Contains(ship.countdownSprite.spriteName)) sprites.Add(ship.countdownSprite.spriteName);
 			if (!voices.Contains(voice())) voices.Add(voice());
 			return !ship.countdownSprite.enabled;
 		}, 4));
-		Assert.Equal(new[] { "3a", "2a", "1a" }, sprites);
+		Assert.Equal(new[] { "4a", "3a", "2a", "1a" }, sprites);
 		Assert.Equal(new[] { "3", "2", "1" }, voices);
 		Assert.Equal(z, ship.transform.localPosition.z);
 		Host.Run(0.2f);

@@ -246,6 +246,8 @@ public class RunTests : GameTest {
 		MovePlayer ship = play(Mode.endless, Level.hard);
 		ship.invincibleMode = true;
 		DifficultySettings hard = DifficultyManager.TheInstance.difficultySettings[2];
+		hard.staticObstacleMaterials = new[] { hard.staticObstacleMaterials[0], new Material("obstacle2") };
+		hard.staticObstacleDisintegrateMaterials = new[] { hard.staticObstacleDisintegrateMaterials[0], new Material("disintegrate2") };
 		hard.cylinderTexture = new Texture2D(1, 1);
 		hard.toroideColor = Color.red;
 		Material toroide = new Material("toroide");
@@ -264,7 +266,14 @@ public class RunTests : GameTest {
 		GameObject[] tiles = placed("tile");
 		Assert.All(tiles, t => Assert.Same(hard.groundMaterials[0], t.GetComponent<Renderer>().sharedMaterial));
 		Assert.All(tiles, t => Assert.Equal(t.transform.localPosition.z % 2 == 1 ? 90 : 0, t.transform.localEulerAngles.y, 1));
-		Assert.All(placed("obstacle").Where(o => o.transform.localPosition.z < ship.Row + 20), o => Assert.Same(hard.staticObstacleDisintegrateMaterials[0], o.GetComponent<DisintegrateMaterial>().disintegrateMaterial));
+		GameObject[] obstacles = placed("obstacle");
+		Assert.True(obstacles.Length < Enumerable.Range(0, GenerateCubes.TheInstance.totRows).Sum(r => GenerateCubes.TheInstance.getRow(r).Count(c => c == '2')));
+		Assert.All(obstacles.Where(o => o.activeSelf), o => {
+			int index = o.GetComponent<SetFixedMaterialFromDifficulty>().materialIndex;
+			Assert.Same(hard.staticObstacleMaterials[index], o.GetComponent<Renderer>().sharedMaterial);
+			Assert.Same(hard.staticObstacleDisintegrateMaterials[index], o.GetComponent<DisintegrateMaterial>().disintegrateMaterial);
+		});
+		Assert.Contains(obstacles, o => o.GetComponent<SetFixedMaterialFromDifficulty>().materialIndex == 1);
 		Assert.DoesNotContain(tiles.Concat(placed("obstacle")), t => t.transform.localPosition.z < ship.Row - 35);
 		Transform track = tiles[0].transform.parent;
 		int laid = Enumerable.Range(0, GenerateCubes.TheInstance.totRows).Sum(r => GenerateCubes.TheInstance.getRow(r).Count(c => c != '0'));
