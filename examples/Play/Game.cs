@@ -17,7 +17,9 @@ public static class Game {
 		Host.BuildScene(() => {
 			GameObject kept = new GameObject("Kept");
 			kept.AddComponent<loadGraphicSettings>().slowAndroidGpus = new List<string>();
-			kept.AddComponent<CrossLevelVariables>().defaultShipName = shipName;
+			CrossLevelVariables variables = kept.AddComponent<CrossLevelVariables>();
+			variables.defaultShipName = shipName;
+			variables.theme = themes[0];
 			kept.AddComponent<availableThemesManager>().availableThemes = new List<string>(themes);
 			List<themeMenu> menus = new List<themeMenu>();
 			foreach (string theme in themes) {

@@ -14,9 +14,10 @@ public static class Program {
 	const float dt = 1f / 60f;
 
 	public static int Main (string[] args) {
-		if (args.Length < 3) {
-			Console.Error.WriteLine("usage: Play THEME story|endless DIFFICULTY [LEVEL] [--demo] [--seconds N] [KEY@SECONDS[:HOLD] ...]");
-			return 2;
+		CrossLevelVariables.gameMode mode;
+		DifficultyManager.DifficultyLevel difficulty;
+		if (args.Length < 3 || Array.IndexOf(Game.themes, args[0]) < 0 || !parse(args[1], false, out mode) || !parse(args[2], false, out difficulty)) {
+			return usage();
 		}
 		int level = 0;
 		bool demo = false;
@@ -29,14 +30,22 @@ public static class Program {
 				limit = float.Parse(args[++i], CultureInfo.InvariantCulture);
 			} else if (args[i].Contains("@")) {
 				string[] p = args[i].Split('@', ':');
+				KeyCode code;
+				if (p[0] != "left" && p[0] != "right" && !parse(p[0], true, out code)) {
+					return usage();
+				}
 				presses.Add((p[0].ToLowerInvariant(), float.Parse(p[1], CultureInfo.InvariantCulture), p.Length > 2 ? float.Parse(p[2], CultureInfo.InvariantCulture) : 0.3f));
 			} else {
 				level = int.Parse(args[i]);
 			}
 		}
 		Game.Boot();
-		Game.Start(args[0], (CrossLevelVariables.gameMode)Enum.Parse(typeof(CrossLevelVariables.gameMode), args[1]),
-			(DifficultyManager.DifficultyLevel)Enum.Parse(typeof(DifficultyManager.DifficultyLevel), args[2]), level, demo);
+		// The store's lock stays: a theme not bought is played only as its demo, as ButtonTry plays it.
+		if (!demo && !levelsDataManager.instance.isThemeUnlocked(args[0])) {
+			Console.Error.WriteLine("{0} is not unlocked: the store has not sold it; play its demo with --demo", args[0]);
+			return 2;
+		}
+		Game.Start(args[0], mode, difficulty, level, demo);
 		MovePlayer ship = MovePlayer.TheInstance;
 		if (ship == null) {
 			return 1;
@@ -50,7 +59,7 @@ public static class Program {
 		while (Time.realtimeSinceStartup - start < limit) {
 			float t = Time.realtimeSinceStartup - start;
 			foreach ((string key, float at, float hold) p in presses) {
-				press(p.key, t >= p.at && t < p.at + p.hold);
+				press(p.key, presses.Exists(q => q.key == p.key && t >= q.at && t < q.at + q.hold));
 			}
 			Host.Step(dt);
 			moving |= ship.isMoving;
@@ -86,6 +95,16 @@ public static class Program {
 		}
 		Console.WriteLine("time limit");
 		return 0;
+	}
+
+	static int usage () {
+		Console.Error.WriteLine("usage: Play THEME story|endless DIFFICULTY [LEVEL] [--demo] [--seconds N] [KEY@SECONDS[:HOLD] ...]");
+		return 2;
+	}
+
+	/// <summary>A name of one of the enum's values.</summary>
+	static bool parse<T> (string name, bool ignoreCase, out T value) where T : struct, Enum {
+		return Enum.TryParse(name, ignoreCase, out value) && Enum.IsDefined(value);
 	}
 
 	static void press (string key, bool down) {

@@ -446,7 +446,6 @@ public class MenuTests : GameTest {
 		data.setStars("music", Level.medium, 0, 2);
 		data.setStars("music", Level.easy, 0, 4);
 		PlayerPrefs.SetInt("lastDifficulty", 3);
-		chosen.theme = "music";
 		ButtonSelectLevelSet[] sets = new ButtonSelectLevelSet[4];
 		levelSelectButton[] grid = new levelSelectButton[2];
 		Host.BuildScene(() => {

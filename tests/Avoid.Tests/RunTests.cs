@@ -356,8 +356,8 @@ public class RunTests : GameTest {
 	[Fact]
 	public void leaderboardArrowsStepTheTypeBothWaysAndWrap () {
 		Game.Boot();
-		ScoreServer.scores.Add(new ScoreServer.Score { theme = "default", name = "old", score = 900, time = DateTime.Now.AddDays(-8) });
-		ScoreServer.submitScore("default", Level.easy, Mode.story, "ace", 500);
+		ScoreServer.scores.Add(new ScoreServer.Score { theme = "music", name = "old", score = 900, time = DateTime.Now.AddDays(-8) });
+		ScoreServer.submitScore("music", Level.easy, Mode.story, "ace", 500);
 		UILabel first = make("first", typeof(UILabel)).GetComponent<UILabel>();
 		LeaderboardsManager boards = build<LeaderboardsManager>(l => l.labels = new[] { first });
 		NetworkScores scores = make("scores", typeof(NetworkScores)).GetComponent<NetworkScores>();

@@ -17,5 +17,6 @@ public class StartTests : GameTest {
 		Assert.Contains("crash at row", output.ToString());
 		Assert.Contains("respawn at row", output.ToString());
 		Assert.Matches("victory: [1-4] stars, score ([0-9]+), best score saved \\1", output.ToString());
+		Assert.Equal(2, Program.Main(new[] { "laserdance", "story", "easy", "0" }));
 	}
 }
