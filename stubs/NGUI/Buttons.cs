@@ -92,6 +92,12 @@ public class UIButton : UIButtonColor
 		if (isEnabled) base.OnHover(isOver);
 	}
 
+	/// <summary>Sent by the scripts' keyboard navigation: shows the selected button as hovered while on.</summary>
+	public void keyboardHighLight(bool on)
+	{
+		OnHover(on);
+	}
+
 	void OnClick()
 	{
 		if (isEnabled) EventDelegate.Execute(onClick);

@@ -2,13 +2,15 @@
 using UnityEngine;
 
 /// <summary>
-/// Put on the UI camera's object: keeps the selected object and sends it the host's navigation keys
-/// as OnKey(KeyCode).
+/// Put on the UI camera's object: keeps the selected object and sends it the host's navigation and cancel
+/// keys as OnKey(KeyCode). The submit keys (Return, joystick button 0) press it instead: OnClick at their
+/// release, if it is still the selected object (a script that handles Return itself may move the selection).
 /// </summary>
 public class UICamera : MonoBehaviour
 {
-	static GameObject mSelected;
-	static readonly KeyCode[] keys = { KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.Tab, KeyCode.Return, KeyCode.Escape };
+	static GameObject mSelected, mPressed;
+	static readonly KeyCode[] submitKeys = { KeyCode.Return, KeyCode.JoystickButton0 };
+	static readonly KeyCode[] keys = { KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.Tab, KeyCode.Escape };
 
 	/// <summary>The object keys go to; a change sends OnSelect(false) to the old one and OnSelect(true) to the new one.</summary>
 	public static GameObject selectedObject
@@ -32,6 +34,16 @@ public class UICamera : MonoBehaviour
 
 	void Update()
 	{
+		// Cleared once clicked, so a second UI camera does not click again.
+		foreach (KeyCode key in submitKeys)
+		{
+			if (Input.GetKeyDown(key)) mPressed = mSelected;
+			if (Input.GetKeyUp(key) && mPressed != null && mPressed == mSelected)
+			{
+				mPressed = null;
+				Click(mSelected);
+			}
+		}
 		foreach (KeyCode key in keys)
 		{
 			if (Input.GetKeyDown(key) && mSelected != null)

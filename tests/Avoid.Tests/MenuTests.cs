@@ -143,6 +143,9 @@ public class MenuTests : GameTest {
 		keys.horizontalButtons = new[] { story, endless };
 		keys.backDisable = new GameObject[0];
 		keys.lockNotificationObjects = new[] { locked = child(page, "locked") };
+		keyboardNotifier notifier = page.AddComponent<keyboardNotifier>();
+		notifier.objectsToNotify = new[] { page };
+		notifier.onlyReturn = new GameObject[0];
 	}
 
 	/// <summary>The rotating theme preview, facing its theme.</summary>
@@ -449,6 +452,8 @@ public class MenuTests : GameTest {
 		ButtonSelectLevelSet[] sets = new ButtonSelectLevelSet[4];
 		levelSelectButton[] grid = new levelSelectButton[2];
 		Host.BuildScene(() => {
+			GameObject ui = child(null, "UI");
+			ui.AddComponent<UICamera>();
 			GameObject levels = child(null, "Levels");
 			for (int l = 0; l < 2; l++) {
 				grid[l] = button<levelSelectButton>(levels, "level" + l, 0, b => b.startLevel);
@@ -464,10 +469,14 @@ public class MenuTests : GameTest {
 				sets[d].difficulty = (Level)d;
 				sets[d].arrow = arrow;
 				sets[d].levels = levels;
+				sets[d].selectOnEnter = grid[0].gameObject;
 			}
 			storyLevelSelectKeyBoardControl control = child(null, "Story").AddComponent<storyLevelSelectKeyBoardControl>();
 			control.difficultyButtons = Array.ConvertAll(sets, s => s.gameObject);
 			control.buttonKeys = levels.AddComponent<myUIButtonKeys>();
+			keyboardNotifier notifier = ui.AddComponent<keyboardNotifier>();
+			notifier.objectsToNotify = new GameObject[0];
+			notifier.onlyReturn = control.difficultyButtons;
 		});
 		Assert.Equal(sets[1].gameObject, UICamera.selectedObject);
 		Assert.Equal(Level.medium, chosen.difficulty);
@@ -480,7 +489,11 @@ public class MenuTests : GameTest {
 		Assert.Equal(new[] { "platinumStarSmall", "platinumStarSmall", "platinumStarSmall" }, Array.ConvertAll(grid[0].stars, s => s.spriteName));
 		click(grid[1]);
 		Assert.Null(Application.loadedLevelName);
-		click(grid[0]);
+		UICamera.selectedObject = sets[0].gameObject;
+		tap(KeyCode.Return);
+		Assert.Same(grid[0].gameObject, UICamera.selectedObject);
+		Assert.Null(Application.loadedLevelName);
+		tap(KeyCode.Return);
 		Assert.Equal("music", Application.loadedLevelName);
 		Assert.Equal(0, PlayerPrefs.GetInt("lastDifficulty"));
 		Assert.Equal(Level.easy, DifficultyManager.TheInstance.currentDifficulty);
