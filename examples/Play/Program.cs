@@ -30,11 +30,12 @@ public static class Program {
 				limit = float.Parse(args[++i], CultureInfo.InvariantCulture);
 			} else if (args[i].Contains("@")) {
 				string[] p = args[i].Split('@', ':');
+				string key = p[0].ToLowerInvariant();
 				KeyCode code;
-				if (p[0] != "left" && p[0] != "right" && !parse(p[0], true, out code)) {
+				if (key != "left" && key != "right" && !parse(key, true, out code)) {
 					return usage();
 				}
-				presses.Add((p[0].ToLowerInvariant(), float.Parse(p[1], CultureInfo.InvariantCulture), p.Length > 2 ? float.Parse(p[2], CultureInfo.InvariantCulture) : 0.3f));
+				presses.Add((key, float.Parse(p[1], CultureInfo.InvariantCulture), p.Length > 2 ? float.Parse(p[2], CultureInfo.InvariantCulture) : 0.3f));
 			} else {
 				level = int.Parse(args[i]);
 			}
