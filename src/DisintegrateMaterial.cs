@@ -91,7 +91,7 @@ public class DisintegrateMaterial : MonoBehaviour
         _layerSet = layerAlreadySet;
         // Steps scale with TimeManipulation. Example: step 0.04 and offset -0.1 take about 28
         // ticks of 0.02 s at normal time.
-        while (currValue1 < 1 && currValue2 < 1)
+        while (currValue1 < 1 || currValue2 < 1)
         {
             currValue1 += step * MovePlayer.TheInstance.TimeManipulation;
             currValue2 += step * MovePlayer.TheInstance.TimeManipulation;

@@ -39,10 +39,10 @@ public class FadeInToroide : MonoBehaviour {
 		
 		dist = myTransform.position.z - playerTransform.position.z;
 		
-		while (dist > appearDistance) {
-			if (dist < disappearDistance) {
-				// Example: with dist 15 the alpha is 1 - (15 - 20) / -10 = 0.5.
-				a = 1.0f - (dist - appearDistance) / range;
+		while (dist > disappearDistance) {
+			if (dist < appearDistance) {
+				// Example: with dist 15 the alpha is (15 - 20) / -10 = 0.5.
+				a = (dist - appearDistance) / range;
 				affectedMaterial.SetFloat("_Alpha", a);
 			} 
 			yield return new WaitForSeconds (freq);
@@ -50,7 +50,7 @@ public class FadeInToroide : MonoBehaviour {
 		}
 		
 		
-		// Fully opaque once the object comes within appearDistance.
+		// Fully opaque once the object comes within disappearDistance.
 		affectedMaterial.SetFloat("_Alpha", 1.0f);
 		yield break;
 	}

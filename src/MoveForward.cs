@@ -30,7 +30,7 @@ public class MoveForward : MonoBehaviour {
 	/// slows these objects too.
 	/// </summary>
 	void Update () {
-		myTransform.Translate(myTransform.forward * speed * Time.deltaTime * MovePlayer.TheInstance.TimeManipulation);
+		myTransform.Translate(Vector3.forward * speed * Time.deltaTime * MovePlayer.TheInstance.TimeManipulation);
 	}
 	
 	void CheckTooFar()

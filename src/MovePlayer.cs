@@ -871,6 +871,8 @@ public class MovePlayer : MonoBehaviour {
 	}
 	
 	private void WaitAndRespawn(float waitTime) {
+		// The run goes on, so this death's time does not end gameTime.
+		_endTime = 0;
 		disableAllPowerups();
 		UpdateScore.TheInstance.applyDeathPenalty(GenerateCubes.TheInstance.currentLevelMaxScore);
 		UpdateScore.TheInstance.pauseScoring();
@@ -944,7 +946,7 @@ public class MovePlayer : MonoBehaviour {
                 if (UpdateScore.TheInstance.enterName) {
                     _dontTriggerFocusEvent = true;
 					yield return new WaitForSeconds(Mathf.Min(2, waitTime));
-					waitTime--;
+					waitTime -= Mathf.Min(2, waitTime);
                     NetworkScores.TheInstance.showEnterName();
                     while (!NetworkScores.TheInstance.doneSendingScore) {
                         yield return new WaitForSeconds(0.5F);

@@ -11,6 +11,7 @@ public class myUIButtonKeys : UIButtonKeys
     UIButton rightButton;
     UIButton leftButton;
     UIButton clickButton;
+    bool passing;
 
     /// <summary>
     /// On mobile this component stays disabled, so OnKey and OnClick do nothing there.
@@ -55,12 +56,14 @@ public class myUIButtonKeys : UIButtonKeys
 
     void OnKey(KeyCode key)
     {
-        if (enabled && NGUITools.GetActive(gameObject))
+        if (enabled && NGUITools.GetActive(gameObject) && !passing)
         {
+            // passing is set while this button's arrow key is on its way through disabled
+            // neighbours, so a chain of them that loops back here stops instead of recursing.
+            passing = key != KeyCode.Tab;
             switch (key)
             {
-                // A disabled neighbour receives the same key and passes it on; a chain made only
-                // of disabled buttons that loops back would recurse without end.
+                // A disabled neighbour receives the same key and passes it on.
                 case KeyCode.LeftArrow:
                     if (leftButton != null)
                     {
@@ -156,6 +159,7 @@ public class myUIButtonKeys : UIButtonKeys
                         OnKey(KeyCode.DownArrow);
                     break;
             }
+            passing = false;
         }
     }
 

@@ -130,9 +130,8 @@ public class difficultySelectKeyboardControl : MonoBehaviour {
 			currentSelected = horizontalButtons[currentHorizontal];
 		}
 		
-		// currentVertical must already be set, for instance by setVerticalButton, before arrow
-		// keys are used.
-		setUnselectedVertical(verticalButtons[currentVertical]);
+		// Nothing is unselected while no entry is selected yet (currentVertical -1).
+		if(currentVertical >= 0) setUnselectedVertical(verticalButtons[currentVertical]);
 		
 		// Wraps at both ends; with 4 buttons, moving up from 0 gives 3.
 		currentVertical = (currentVertical+direction+verticalButtons.Length)%verticalButtons.Length;

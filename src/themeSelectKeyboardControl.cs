@@ -246,7 +246,9 @@ public class themeSelectKeyboardControl : MonoBehaviour {
 				}
 				currentSelected = horizontalButtons[currentHorizontal];
 			}
-			setUnselectedVertical (verticalButtons [currentVertical]);
+			if (currentVertical >= 0) {
+				setUnselectedVertical (verticalButtons [currentVertical]);
+			}
 			currentVertical = i;
 			
 			setSelectedVertical (verticalButtons [currentVertical], true);

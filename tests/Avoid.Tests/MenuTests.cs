@@ -387,6 +387,38 @@ public class MenuTests : GameTest {
 	}
 
 	[Fact]
+	public void arrowKeysBeforeAnyThemeOrDifficultyIsChosenSelectAnEntry () {
+		Game.Boot();
+		chosen.theme = "default";
+		Host.BuildScene(themePage);
+		Host.Step();
+		UICamera.selectedObject = keys.gameObject;
+		tap(KeyCode.DownArrow);
+		Assert.Equal("music", chosen.theme);
+		levelsDataManager.instance.themes[0].enabledDifficulties[3] = false;
+		PlayerPrefs.SetInt("lastDifficulty", 3);
+		difficultySelectKeyboardControl control = null;
+		Host.BuildScene(() => {
+			child(null, "Leaderboards").AddComponent<LeaderboardsManager>().labels = new UILabel[0];
+			control = child(null, "Difficulties").AddComponent<difficultySelectKeyboardControl>();
+			control.verticalButtons = new GameObject[4];
+			for (int i = 0; i < 4; i++) {
+				ButtonChangeDifficulty level = button<ButtonChangeDifficulty>(control.gameObject, "level" + i);
+				level.difficulty = (Level)i;
+				level.arrow = control.transform;
+				control.verticalButtons[i] = level.gameObject;
+			}
+			control.horizontalButtons = new[] { button(control.gameObject, "play").gameObject };
+			control.backIndex = 4;
+			control.backDisable = new GameObject[0];
+		});
+		Host.Step();
+		UICamera.selectedObject = control.gameObject;
+		tap(KeyCode.UpArrow);
+		Assert.Equal(Level.hard, chosen.difficulty);
+	}
+
+	[Fact]
 	public void difficultyMenuDisablesLockedRestoresLastRefreshesLeaderboardsAndLoadsLevel () {
 		Game.Boot();
 		levelsDataManager.instance.themes[0].enabledDifficulties[3] = false;

@@ -333,6 +333,7 @@ public class OptionsTests : GameTest {
 			top.gameObject.AddComponent<myUIButtonKeys>().selectOnDown = off.gameObject.AddComponent<myUIButtonKeys>();
 			off.GetComponent<myUIButtonKeys>().selectOnDown = bottom.gameObject.AddComponent<myUIButtonKeys>();
 			bottom.GetComponent<myUIButtonKeys>().selectOnClick = top.GetComponent<myUIButtonKeys>();
+			top.GetComponent<myUIButtonKeys>().selectOnRight = off.GetComponent<myUIButtonKeys>().selectOnRight = off.GetComponent<myUIButtonKeys>();
 			off.isEnabled = false;
 			top.gameObject.AddComponent<ButtonStartSelected>();
 			keyboardNotifier notifier = add<keyboardNotifier>("notifier");
@@ -350,6 +351,7 @@ public class OptionsTests : GameTest {
 			tween.gameObject.AddComponent<TweenTester>().tD = tween.gameObject.AddComponent<TabData>();
 			tween.GetComponent<TabData>().movingPanels = new[] { panel };
 		});
+		tap(KeyCode.RightArrow);
 		Assert.Same(top.gameObject, UICamera.selectedObject);
 		Host.Step();
 		Assert.Equal(Color.yellow, arrow.color);

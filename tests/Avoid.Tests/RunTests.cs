@@ -255,8 +255,10 @@ public class RunTests : GameTest {
 		AudioClip voice = AudioClip.Create("laser voice", 441000, 1, 44100, false);
 		build<playVoice>(v => { v.voice = voice; v.transform.position = new Vector3(0, 0.5f, 6); }, typeof(BoxCollider));
 		MoveForward mover = build<MoveForward>(m => m.transform.position = new Vector3(0, 0.5f, 3));
+		MoveForward turned = build<MoveForward>(m => { m.transform.position = new Vector3(0, 0.5f, 3); m.transform.eulerAngles = new Vector3(0, 90, 0); });
 		Host.Run(0.5f);
 		Assert.True(mover.transform.position.z > 3);
+		Assert.True(turned.transform.position.x > 0.3f && Math.Abs(turned.transform.position.z - 3) < 0.01f);
 		Host.RunUntil(() => ship.Row >= 30, 3);
 		Host.Run(1);
 		Assert.True(mover == null);
@@ -281,7 +283,7 @@ public class RunTests : GameTest {
 		GameObject[] cylinders = placed("cylinder");
 		Assert.All(cylinders, c => Assert.Equal(0, c.transform.localPosition.z % 10));
 		Assert.Contains(cylinders, c => c.transform.localPosition.z >= GenerateCubes.TheInstance.totRows - 10);
-		Assert.All(cylinders.Where(c => Math.Abs(c.transform.localPosition.z - ship.Row - 20) > 2), c => Assert.Equal(c.transform.localPosition.z - ship.Row > 20 ? 0 : 1, c.GetComponent<Renderer>().sharedMaterial.GetFloat("_Alpha")));
+		Assert.All(cylinders, c => Assert.Equal(Mathf.Clamp01((20 - c.transform.position.z + ship.transform.position.z) / 10), c.GetComponent<Renderer>().sharedMaterial.GetFloat("_Alpha"), 0.1f));
 	}
 
 	[Fact]
